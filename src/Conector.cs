@@ -42,7 +42,10 @@ namespace DALC.MySQL
         /// </summary>
         public Conector Open()
         {
-            // Each call builds a new connection object from the stored connection string.
+            // Each call closes any connection still held, then builds a new connection object from
+            // the stored connection string.
+            if (this.MyConnection != null)
+                this.MyConnection.Close();
             this.MyConnection = new MySqlConnection(this.ConnectionString);
             this.MyConnection.Open();
             return this;
@@ -55,14 +58,16 @@ namespace DALC.MySQL
         {
             if (this.MyConnection == null)
                 this.Open();
-            MySqlCommand cmd = new MySqlCommand(Query, this.MyConnection);
-            for (int i = 0; i < Parameters.Length; i++)
+            using (MySqlCommand cmd = new MySqlCommand(Query, this.MyConnection))
             {
-                // Arguments bind by position as @p0, @p1, and so on, so the query text must use
-                // those names in the same order as the arguments.
-                cmd.Parameters.Add(new MySqlParameter("@p" + i, Parameters[i]));
+                for (int i = 0; i < Parameters.Length; i++)
+                {
+                    // Arguments bind by position as @p0, @p1, and so on, so the query text must use
+                    // those names in the same order as the arguments.
+                    cmd.Parameters.Add(new MySqlParameter("@p" + i, Parameters[i]));
+                }
+                cmd.ExecuteNonQuery();
             }
-            cmd.ExecuteNonQuery();
             return this;
         }
 
@@ -105,7 +110,8 @@ namespace DALC.MySQL
         /// </summary>
         public Conector Close()
         {
-            this.MyConnection.Close();
+            if (this.MyConnection != null)
+                this.MyConnection.Close();
             // Clearing the reference lets the next execute call open a fresh connection, and it
             // tells Dispose there is nothing left to close.
             this.MyConnection = null;
