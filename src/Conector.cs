@@ -44,8 +44,7 @@ namespace DALC.MySQL
         {
             // Each call closes any connection still held, then builds a new connection object from
             // the stored connection string.
-            if (this.MyConnection != null)
-                this.MyConnection.Close();
+            this.Close();
             this.MyConnection = new MySqlConnection(this.ConnectionString);
             this.MyConnection.Open();
             return this;
